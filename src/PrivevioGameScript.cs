@@ -1,12 +1,10 @@
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using UnityEngine.SocialPlatforms;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
-using DG.Tweening;
 
 /// <summary>
 /// Intro screen: fades in, optionally shows the in-house ad for the flying saucer game, then
