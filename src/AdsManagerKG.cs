@@ -37,9 +37,9 @@ public class AdsManagerKG : MonoBehaviour
             FetchBanner();
         }
         FetchStaticInterstitial();
-        // The AdMob reward handler is attached once, here. OnAdRewarded fires only when the player
-        // earns the reward.
-        rewardedVideoAdmob.OnAdRewarded += AdmobRewardedVideoFinished;
+        // The AdMob reward handler is attached once, here, to the shared instance that every fetch
+        // reuses. OnAdRewarded fires only when the player earns the reward.
+        RewardBasedVideoAd.Instance.OnAdRewarded += AdmobRewardedVideoFinished;
     }
     void Update()
     {
