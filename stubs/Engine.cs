@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's frame loop and screen. The host calls Step or Run to play frames;
+// Stands in for the Unity engine's frame loop and screen. The host calls Step to play each frame;
 // what a player would see is printed as it changes during frames and presses.
 using System;
 using System.Collections;
@@ -52,12 +52,6 @@ namespace UnityEngine
 		{
 			yield return null;
 			action ();
-		}
-
-		public static void Run (double seconds)
-		{
-			for (int i = 0; i < Math.Round (seconds / frameTime); i++)
-				Step ();
 		}
 
 		// One frame; true when it ended by loading a scene.
