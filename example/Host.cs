@@ -39,7 +39,12 @@ public static class Host
 				Frame ();
 			return;
 		}
-		string name = string.Join (" ", words.Skip (1));
+		string name = string.Join (" ", words.Skip (1).SkipLast (words [0] == "shoot" ? 2 : 0));
+		GameObject target = GameObject.Find (name);
+		if (words [0] is "shoot" or "bite" or "enter" or "leave" && target == null) {
+			Console.WriteLine ("Nothing here is named " + name + ".");
+			return;
+		}
 		switch (words [0]) {
 		case "open":
 			// Stands in for the main menu, mode choice and store screens.
@@ -51,14 +56,14 @@ public static class Host
 			Input.touches = new [] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2 (float.Parse (words [1], CultureInfo.InvariantCulture), 0) } };
 			break;
 		case "shoot":
-			Shoot (string.Join (" ", words.Skip (1).SkipLast (2)), int.Parse (words [^2]), words [^1] == "head");
+			Shoot (target, int.Parse (words [^2]), words [^1] == "head");
 			break;
 		case "bite":
-			GameObject.Find (name).GetComponent<AnimalsDamageManager> ().LionAttacked ();
+			target.GetComponent<AnimalsDamageManager> ().LionAttacked ();
 			break;
 		case "enter":
 		case "leave":
-			GameObject.Find ("Player").SendMessage (words [0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", GameObject.Find (name).GetComponent<Collider> ());
+			GameObject.Find ("Player").SendMessage (words [0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", target.GetComponent<Collider> ());
 			break;
 		default:
 			Press (words [0], words.Skip (1).Select (int.Parse).Cast<object> ().ToArray ());
@@ -87,9 +92,8 @@ public static class Host
 	}
 
 	// The gun sets isShoot, the hit collider reaches the shot trigger, and the hit is applied.
-	static void Shoot (string name, int damage, bool head)
+	static void Shoot (GameObject target, int damage, bool head)
 	{
-		GameObject target = GameObject.Find (name);
 		Transform part = Enumerable.Range (0, target.transform.childCount).Select (target.transform.GetChild).First (c => c.tag == (head ? "Head" : "Body"));
 		StaticSctipt.isShoot = true;
 		UnityEngine.Object.FindObjectsOfType<Gameplay> () [0].gameObject.SendMessage ("OnTriggerStay", part.GetComponent<Collider> ());
