@@ -21,7 +21,34 @@ public class AttackedScript : MonoBehaviour
 		isAttacked = true;
 		screenCount = 0;
 		life = 1;
+		StartCoroutine (lifeSavedWaiter (0.01f));
+	}
 
+	void Update ()
+	{
+		// A lion within the trigger takes 0.1 life a second, about ten seconds from full.
+		if (withinTrigger && StaticSctipt.life > 0) {
+			StaticSctipt.life -= 0.1f * Time.deltaTime;
+			bloodScreen.SetActive (true);
+		}
+		lifeImage.fillAmount = StaticSctipt.life;
+		// isAttacked lets the round be lost only once.
+		if (StaticSctipt.life <= 0 && isAttacked) {
+			isAttacked = false;
+			StaticSctipt.Attacked = true;
+		}
+	}
+
+	void OnTriggerEnter (Collider col)
+	{
+		if (col.tag == "Lion")
+			withinTrigger = true;
+	}
+
+	void OnTriggerExit (Collider col)
+	{
+		if (col.tag == "Lion")
+			withinTrigger = false;
 	}
 	
 	IEnumerator lifeSavedWaiter (float waitTime)

@@ -28,9 +28,17 @@ public class Gameplay : MonoBehaviour {
 		
 			if (col.tag == "Head") {
 				Debug.Log ("HeadShot");
+				StaticSctipt.headShoot++;
+				headShotSound.Play ();
+				headShootText.text = StaticSctipt.headShoot.ToString ();
+				headShotAnim.SetActive (true);
+				StartCoroutine (headShotAnimWaiter (1f));
 			}
 			if (col.tag == "Body") {
 				Debug.Log ("BodyShot");
+				StaticSctipt.bodyShoot++;
+				bodyShotSound.Play ();
+				bodyShootText.text = StaticSctipt.bodyShoot.ToString ();
 			}
 
 

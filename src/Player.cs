@@ -79,6 +79,8 @@ public class Player : MonoBehaviour {
         StaticSctipt.animalHunted = false;
         StaticSctipt.animalKilledByLion = false;
         StaticSctipt.LevelCleared = false;
+        StaticSctipt.headShoot = 0;
+        StaticSctipt.triggerChecker = true;
 
         StaticSctipt.killsCountToView = 0;
         // Only 1, 1.3, 1.6 and 2 are recognised. Any other stored value, including 0 from an unset
@@ -127,7 +129,6 @@ public class Player : MonoBehaviour {
         }
         else
         {
-            StaticSctipt.headShoot = 0;
             isEnd = true;
             // LevelSelected must run before totalDeers is read, because it sets kills.
             LevelSelected();
@@ -137,7 +138,6 @@ public class Player : MonoBehaviour {
             player.transform.position = positionManager.transform.GetChild(StaticSctipt.LevelSelected - 1).gameObject.transform.position;
             player.transform.rotation = positionManager.transform.GetChild(StaticSctipt.LevelSelected - 1).gameObject.transform.rotation;
             levelManager.transform.GetChild(StaticSctipt.LevelSelected - 1).gameObject.SetActive(true);
-            StaticSctipt.triggerChecker = true;
             totalDeers = StaticSctipt.kills; // to show in game screen
             StaticSctipt.killsCountToView = 0;
         }
