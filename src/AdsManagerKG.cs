@@ -6,7 +6,7 @@ public class AdsManagerKG : MonoBehaviour
 {
     /// <summary>
     /// Each reward callback sets rewardedVideoCallBackReturned to true and stores its outcome in
-    /// rewardedVideoCompleted. Nothing in this class sets either flag back to false.
+    /// rewardedVideoCompleted. GameOver sets both back to false once it has handled the outcome.
     /// </summary>
     public static bool rewardedVideoAvailability;
     public static bool rewardedVideoCompleted;

@@ -129,10 +129,12 @@ public class GameOver : MonoBehaviour
 		if (PlayerPrefs.GetInt ("Ads") == 1 && removeAds.activeSelf) {
 			removeAds.SetActive (false);
 		}
-		// The ads callback is polled each frame; only the completed flag is reset here.
+		// The ads callback is polled each frame; both flags are reset here, so each video is
+		// handled once.
 		if (AdsManagerKG.rewardedVideoCallBackReturned == true) {
 			RewardedVideoStatus (AdsManagerKG.rewardedVideoCompleted);
 			AdsManagerKG.rewardedVideoCompleted = false;
+			AdsManagerKG.rewardedVideoCallBackReturned = false;
 		}
 	}
 

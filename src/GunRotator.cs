@@ -29,5 +29,9 @@ public class GunRotator : MonoBehaviour
 			
 			}
 		}
+		// Until a drag, the gun turns slowly by itself, 30 degrees a second.
+		if (isRotation) {
+			transform.Rotate (0, 30 * Time.deltaTime, 0, Space.World);
+		}
 	}
 }
