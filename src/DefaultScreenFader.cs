@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public class DefaultScreenFader : MonoBehaviour
 {
-	public float fadeTime = 1.3f;
+	// The intro hides its splash 1.3 s after starting the fade, once the screen is covered.
+	float fadeTime = 1.3f;
 
 	public void myScreenFadeerFunction ()
 	{

@@ -27,7 +27,7 @@ namespace UnityEngine
 			public int frame;
 		}
 
-		public static void Print (string line)
+		internal static void Print (string line)
 		{
 			if (printing)
 				Console.WriteLine (line);
@@ -46,7 +46,7 @@ namespace UnityEngine
 		}
 
 		// Calls action on the next frame, as an SDK's callbacks arrive.
-		public static void Later (Action action) => Start (null, Then (action));
+		internal static void Later (Action action) => Start (null, Then (action));
 
 		static IEnumerator Then (Action action)
 		{
