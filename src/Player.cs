@@ -80,6 +80,7 @@ public class Player : MonoBehaviour {
         StaticSctipt.animalKilledByLion = false;
         StaticSctipt.LevelCleared = false;
         StaticSctipt.headShoot = 0;
+        StaticSctipt.bodyShoot = 0;
         StaticSctipt.triggerChecker = true;
 
         StaticSctipt.killsCountToView = 0;

@@ -157,18 +157,19 @@ public class RoundTests : Play
 	[Fact]
 	public void AShotRegistersOnceASecond ()
 	{
+		// Left over from an earlier round.
+		StaticSctipt.bodyShoot = 5;
 		Story (7);
 		Do ("onClickOk", "shoot Lion 1 10 head");
 		Assert.Equal (1, StaticSctipt.headShoot);
 		Assert.Equal ("1", TextOf ("Head Shots"));
 		Assert.True (Find ("Head Shot Sound").GetComponent<AudioSource> ().isPlaying);
 		Assert.True (Shown ("Head Shot Animation"));
-		int body = StaticSctipt.bodyShoot;
 		Do ("shoot Lion 2 10 body");
-		Assert.Equal (body, StaticSctipt.bodyShoot);
+		Assert.Equal (0, StaticSctipt.bodyShoot);
 		Do ("1", "shoot Lion 2 10 body");
 		Assert.False (Shown ("Head Shot Animation"));
-		Assert.Equal (body + 1, StaticSctipt.bodyShoot);
+		Assert.Equal ("1", TextOf ("Body Shots"));
 	}
 
 	[Fact]
