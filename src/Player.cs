@@ -503,6 +503,8 @@ public class Player : MonoBehaviour {
             AdsManagerKG.ShowVideoInterstitial();
             AdsManagerKG.ShowBanner();
         }
+        // A scene load keeps the time scale, so from pause the main menu would open frozen.
+        Time.timeScale = 1;
           
         SceneManager.LoadScene(1);
     }
@@ -532,7 +534,7 @@ public class Player : MonoBehaviour {
         if(survivalLionParent.transform.childCount < 5 && survivalLionCount < totalDeers)
         {
             survivalLionCount++;
-            int count = Random.Range(0, survivalPositionManager.transform.GetChild(survivalRand).transform.childCount);
+            int count = survivalPositionManager.transform.GetChild(survivalRand).transform.childCount;
             GameObject newLion = Instantiate(lionPrefab, survivalPositionManager.transform.GetChild(survivalRand).transform.GetChild(Random.Range(0, count)).transform.position, Quaternion.identity);
             newLion.transform.parent = survivalLionParent.transform;
         }

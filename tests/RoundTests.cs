@@ -64,6 +64,22 @@ public class RoundTests : Play
 	}
 
 	[Fact]
+	public void SurvivalLionsComeFromEverySpawnPointOfTheArea ()
+	{
+		StaticSctipt.SurvivalSelectedLevel = 100;
+		Open (5, "SurvivalMode");
+		Player round = Find ("Round").GetComponent<Player> ();
+		var points = new System.Collections.Generic.HashSet<Vector3> ();
+		for (int i = 0; i < 60; i++) {
+			round.survivalLionSpawning ();
+			GameObject lion = Find ("Lion(Clone)");
+			points.Add (lion.transform.position);
+			Object.Destroy (lion);
+		}
+		Assert.Equal (3, points.Count);
+	}
+
+	[Fact]
 	public void InRoundMenuStepsSensitivityPausesRestartsAndLeaves ()
 	{
 		PlayerPrefs.SetFloat ("Sensitivity", 1);
@@ -88,8 +104,9 @@ public class RoundTests : Play
 		Assert.Equal (100, Find ("Lion 1").GetComponent<LionDamageManager> ().hp);
 		Assert.True (Shown ("Mission Screen"));
 
-		Do ("onClickMainMenu");
+		Do ("onClickOk", "onClickPause", "onClickMainMenu");
 		Assert.Equal (1, Scene);
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
