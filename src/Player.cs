@@ -22,7 +22,7 @@ public class Player : MonoBehaviour {
     int headShoot;
 
     public Text kills;
-    int totalDeers;
+    int totalKills;
     public Text missionText;
     public GameObject missionScreen;
     bool isEnd;
@@ -124,14 +124,14 @@ public class Player : MonoBehaviour {
             survivalRand = Random.Range(0, survivalPositionManager.transform.childCount);
             player.transform.position = survivalPositionManager.transform.GetChild(survivalRand).gameObject.transform.position;
             player.transform.rotation = survivalPositionManager.transform.GetChild(survivalRand).gameObject.transform.rotation;
-            // totalDeers keeps the starting target as the HUD denominator while kills counts down.
+            // totalKills keeps the starting target as the HUD denominator while kills counts down.
             // For example, wave 3 shows "0/3".
-            totalDeers = StaticSctipt.kills;
+            totalKills = StaticSctipt.kills;
         }
         else
         {
             isEnd = true;
-            // LevelSelected must run before totalDeers is read, because it sets kills.
+            // LevelSelected must run before totalKills is read, because it sets kills.
             LevelSelected();
             missionNo.text = StaticSctipt.LevelSelected.ToString();
             // Level N uses child N-1 of positionManager and levelManager, so their children must
@@ -139,7 +139,7 @@ public class Player : MonoBehaviour {
             player.transform.position = positionManager.transform.GetChild(StaticSctipt.LevelSelected - 1).gameObject.transform.position;
             player.transform.rotation = positionManager.transform.GetChild(StaticSctipt.LevelSelected - 1).gameObject.transform.rotation;
             levelManager.transform.GetChild(StaticSctipt.LevelSelected - 1).gameObject.SetActive(true);
-            totalDeers = StaticSctipt.kills; // to show in game screen
+            totalKills = StaticSctipt.kills; // to show in game screen
             StaticSctipt.killsCountToView = 0;
         }
         missionScreen.SetActive(true);
@@ -151,7 +151,7 @@ public class Player : MonoBehaviour {
     void Update () {
         if (!StaticSctipt.isEnd)
         {
-            kills.text = StaticSctipt.killsCountToView.ToString() + "/" + totalDeers.ToString();
+            kills.text = StaticSctipt.killsCountToView.ToString() + "/" + totalKills.ToString();
             checker();
         }
 	}
@@ -529,9 +529,9 @@ public class Player : MonoBehaviour {
 
     public void survivalLionSpawning()
     {
-        // At most 5 lions live under the parent at once, and no more than totalDeers are spawned
+        // At most 5 lions live under the parent at once, and no more than totalKills are spawned
         // in total. For example, wave 8 spawns 8 lions, but never more than 5 at the same time.
-        if(survivalLionParent.transform.childCount < 5 && survivalLionCount < totalDeers)
+        if(survivalLionParent.transform.childCount < 5 && survivalLionCount < totalKills)
         {
             survivalLionCount++;
             int count = survivalPositionManager.transform.GetChild(survivalRand).transform.childCount;
