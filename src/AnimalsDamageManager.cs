@@ -133,7 +133,7 @@ public class AnimalsDamageManager : MonoBehaviour
 	{
 		GameObject headshotParent = GameObject.FindGameObjectWithTag ("HeadshotParent");
 		if (headshotParent) {
-			GameObject temp = GameObject.Instantiate (headshotAnimText) as GameObject;
+			GameObject temp = GameObject.Instantiate (headshotAnimText);
 			temp.transform.parent = headshotParent.transform;
 			temp.transform.localPosition = Vector3.zero;
 			temp.transform.rotation = Quaternion.identity;

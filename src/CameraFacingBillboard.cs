@@ -30,11 +30,11 @@ public class CameraFacingBillboard : MonoBehaviour
 		// Hidden at exactly full or zero health; for example hp 50 of 100 gives 0.5 and shows the
 		// bar.
 		if (transform.GetChild (0).GetComponent<Image> ().fillAmount < 1 && transform.GetChild (0).GetComponent<Image> ().fillAmount > 0) {
-			transform.transform.GetChild (0).gameObject.SetActive (true);
-			transform.transform.GetChild (1).gameObject.SetActive (true);
+			transform.GetChild (0).gameObject.SetActive (true);
+			transform.GetChild (1).gameObject.SetActive (true);
 		} else {
-			transform.transform.GetChild (0).gameObject.SetActive (false);
-			transform.transform.GetChild (1).gameObject.SetActive (false);
+			transform.GetChild (0).gameObject.SetActive (false);
+			transform.GetChild (1).gameObject.SetActive (false);
 		}
 		yield return new WaitForSeconds (w);
 		// Each pass starts a fresh coroutine, refreshing twice a second.

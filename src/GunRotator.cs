@@ -19,7 +19,6 @@ public class GunRotator : MonoBehaviour
 				// Any drag clears isRotation; GunSelection sets it again when the gun changes.
 				isRotation = false;
 				float rotX = Input.GetTouch (0).deltaPosition.x;
-				float rotY = Input.GetTouch (0).deltaPosition.y;
 
 
 

@@ -66,9 +66,8 @@ public class LevelSelection : MonoBehaviour {
 	public void onClickLevel(int i){
 		buttonClick.Play ();
 		StaticSctipt.LevelSelected = i;
-		string s = "Level " + StaticSctipt.LevelSelected;
-		long l = StaticSctipt.LevelSelected;
-		gA.LogEvent ("Levels", "Pressed Button", s, l);
+		string label = "Level " + StaticSctipt.LevelSelected;
+		gA.LogEvent ("Levels", "Pressed Button", label, StaticSctipt.LevelSelected);
 		for (int j = 0; j <= PlayerPrefs.GetInt ("Levels"); j++) {
 			levelsButton.transform.GetChild (j).gameObject.transform.GetChild (0).gameObject.transform.GetChild (1).gameObject.SetActive (false);
 		}
