@@ -354,8 +354,8 @@ public class GameOver : MonoBehaviour
 	/// </summary>
 	public bool IsAppInstalled (string bundleID)
 	{
-		AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject> ("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject> ("getPackageManager");
 		Debug.Log (" ********LaunchOtherApp ");
 		AndroidJavaObject launchIntent = null;
